@@ -1,0 +1,9 @@
+/// <summary>
+/// WhiteSkeleton is zero, so an unset EnemyType reads as WhiteSkeleton.
+/// </summary>
+public enum EnemyType
+{
+    WhiteSkeleton,
+    GoldSkeleton,
+    RedSkeleton
+}
