@@ -78,7 +78,7 @@ public class Enemy : MonoBehaviour
 				return true;
 
 			//Czy nowa pozycja pod m.ścianę?
-			if (Game.Level.Tiles[x + 12, y + 7].Type == TileType.Ground)
+			if (Game.Level.Tiles[x + 12, y + 7].Type == TileType.Free)
 				return true;
 
 			else return false;
