@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -23,6 +24,21 @@ static class Play
     public static Game Level(int number)
     {
         Scene(number);
-        return Object.FindObjectsOfType<Game>().Single();
+        return UnityEngine.Object.FindObjectsOfType<Game>().Single();
+    }
+
+    /// <summary>Each command as typed at the program, which must know it.</summary>
+    public static void Do(params string[] commands)
+    {
+        foreach (string command in commands)
+            Assert.True(Program.Command(command));
+    }
+
+    /// <summary>Plays frame by frame until done, for at most that many seconds.</summary>
+    public static bool Until(Func<bool> done, float seconds)
+    {
+        for (float played = 0; !done() && played < seconds; played += 0.02f)
+            PlayerLoop.Play(0.02f);
+        return done();
     }
 }
