@@ -88,6 +88,7 @@ public class Bomb : MonoBehaviour
                 if (!Game.Character.Invulnerable && !Game.Character.Shield && Game.Character.x == tile.X && Game.Character.y == tile.Y)
                 {
                     Game.Character.Lives--;
+                    Game.UpdateLives();
 
                     if (Game.Character.Lives == 0)
                         Game.Character.CharacterDie();
@@ -147,7 +148,8 @@ public class Bomb : MonoBehaviour
 
     /// <summary>
     /// Processes ring offset in all four directions. An index above 14 for Y, above 24 for X, or
-    /// below 0 lies off the grid and only marks that direction blocked.
+    /// below 0 lies off the grid and only marks that direction blocked. A blocked direction is
+    /// skipped for the later rings.
     /// </summary>
     public void BombExplosion(int offset)
     {
@@ -160,7 +162,7 @@ public class Bomb : MonoBehaviour
 
         if (Y+offset+7 > 14)
             _upExpBlocked = true;
-        else
+        else if (!_upExpBlocked)
         {
             var tile = Game.Level.Tiles[X + 12, Y + offset + 7];
             BombProcessing(tile, Orientation.Up);
@@ -169,7 +171,7 @@ public class Bomb : MonoBehaviour
 
         if (Y - offset + 7 < 0)
             _downExpBlocked = true;
-        else
+        else if (!_downExpBlocked)
         {
             var tile = Game.Level.Tiles[X + 12, Y - offset + 7];
             BombProcessing(tile, Orientation.Down);
@@ -177,7 +179,7 @@ public class Bomb : MonoBehaviour
 
         if (X - offset + 12 < 0)
             _leftExpBlocked = true;
-        else
+        else if (!_leftExpBlocked)
         {
             var tile = Game.Level.Tiles[X - offset + 12, Y + 7];
             BombProcessing(tile, Orientation.Left);
@@ -185,7 +187,7 @@ public class Bomb : MonoBehaviour
 
         if (X + offset + 12 > 24)
             _rightExpBlocked = true;
-        else
+        else if (!_rightExpBlocked)
         {
             var tile = Game.Level.Tiles[X + offset + 12, Y + 7];
             BombProcessing(tile, Orientation.Right);

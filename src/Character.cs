@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Xml.Serialization;
 
 /// <summary>
 /// Holds the player's cell position and stats. x and y are cell coordinates, and the visible
@@ -12,6 +13,7 @@ public class Character : MonoBehaviour
     public bool Dead;
     private float _deathTime;
     public GameObject Persona;
+    [XmlIgnore]
     public Game Game;
     private float _speedMultiplier = 10f;
     public Animator anim;
@@ -42,6 +44,7 @@ public class Character : MonoBehaviour
     /// <summary>
     /// Ссылка на уровень, внутри которого бегает персонаж
     /// </summary>
+    [XmlIgnore]
     public LevelMap Labyrinth { get; set; }
     /// <summary>
     /// Количество очков, набранных персонажем
