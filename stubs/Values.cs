@@ -47,7 +47,6 @@ namespace UnityEngine
         internal static double elapsed;
 
         public static float time { get { return (float)elapsed; } }
-        public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float timeScale { get; set; } = 1;
     }

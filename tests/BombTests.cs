@@ -19,7 +19,7 @@ public class BombTests
         Play.Do("right", "right", "bomb");
         var bomb = Object.FindObjectsOfType<Bomb>().Single();
         Assert.Equal((2, 0), (bomb.X, bomb.Y));
-        Assert.DoesNotContain("bomb", Program.Screen().Split('\n')[1].Split(' '));
+        Assert.False(game.Menu.PlaceBomb.activeSelf);
 
         Play.Do("left", "left", "wait 0.9");
         Assert.Equal(TileType.Wood, game.Level.Tiles[14, 8].Type);
