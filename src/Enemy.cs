@@ -236,8 +236,9 @@ public class Enemy : MonoBehaviour
 
 			bool set = false;
 			// If the preferred direction is blocked, the next course in the cycle 0-3 is tried. If
-			// all four are blocked the loop never ends.
-			while (!set)
+			// all four are blocked the enemy stays for this turn.
+			int tries = 0;
+			while (!set && tries++ < 4)
 			{
 				set = setCourse(course);
 				course++;
@@ -272,7 +273,8 @@ public class Enemy : MonoBehaviour
 
 
 
-			while (!waypointAchieved)
+			int tries = 0;
+			while (!waypointAchieved && tries++ < 4)
 			{
 				waypointAchieved = setCourse(course);
 				course++;

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -124,6 +125,23 @@ public class JobTests
         Assert.True(Play.Until(() => white.X == -10, 3));
         Assert.True(Play.Until(() => white.X == -4, 3));
         Assert.Equal(6, white.Y);
+    }
+
+    [Fact]
+    public void AWalledInEnemyStaysWhetherItChasesOrPatrols()
+    {
+        var game = Play.Level(1);
+        foreach (int x in new[] { -3, -9 })
+        {
+            foreach (var (dx, dy) in new[] { (0, 1), (0, -1), (-1, 0), (1, 0) })
+                game.Level.Tiles[x + dx + 12, dy + 7].Type = TileType.Wood;
+            game.CreateEnemy(EnemyType.WhiteSkeleton, x, 0, new[] { new Waypoint { X = -6, Y = 0 } }.ToList());
+        }
+
+        // Opens one wall of each after 5 s, so that a stuck enemy fails the test instead of hanging it.
+        Task.Delay(5000).ContinueWith(_ => game.Level.Tiles[-2 + 12, 7].Type = game.Level.Tiles[-10 + 12, 7].Type = TileType.Free);
+        PlayerLoop.Play(1);
+        Assert.Equal((-3, -9), (game.Enemies[2].X, game.Enemies[3].X));
     }
 
     [Fact]
