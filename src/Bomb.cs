@@ -195,8 +195,9 @@ public class Bomb : MonoBehaviour
     }
 
     /// <summary>
-    /// Fires at most one ring per call. Ring n is due at ExpTime + 0.2 * n seconds. With Power 2,
-    /// rings fire at 0, 0.2 and 0.4 s, and the object is destroyed after ring 2.
+    /// Fires at most one ring per call, the one after the last fired, once it is due. Ring n is due
+    /// at ExpTime + 0.2 * n seconds. With Power 2, rings fire at 0, 0.2 and 0.4 s, and the object
+    /// is destroyed after ring 2.
     /// </summary>
     void Explosion(bool bomb)
     {
@@ -204,7 +205,7 @@ public class Bomb : MonoBehaviour
 
         for (int offset = Game.Character.Power; offset > -1; offset--)
         {
-            if (Time.time > ExpTime + 0.2f*offset && offset > currentExpOffset)
+            if (Time.time > ExpTime + 0.2f*offset && offset == currentExpOffset + 1)
             {
                 BombExplosion(offset);
 

@@ -79,6 +79,21 @@ public class BombTests
     }
 
     [Fact]
+    public void AFrameLatePastTheLastRingStillFiresTheFirstRingFirst()
+    {
+        var game = Play.Level(1);
+
+        Play.Do("bomb", "wait 1");
+        Time.timeScale = 40;
+        PlayerLoop.Play(0.02f);
+        Time.timeScale = 1;
+        PlayerLoop.Play(0.1f);
+
+        Assert.Equal(2, game.Character.Lives);
+        Assert.Empty(Object.FindObjectsOfType<Bomb>());
+    }
+
+    [Fact]
     public void TheLastLifeLostEndsTheLevelLostAfterTheDelay()
     {
         var game = Play.Level(1);
