@@ -257,8 +257,8 @@ public class Game : MonoBehaviour
     void Update()
     {
         // Remaining time is Level.time minus elapsed; with 180 and 65.4 elapsed, 114 whole seconds
-        // shows as "1:54".
-        time.text = (int)(Level.time - (Time.time - startTime)) / 60 + ":" + (int)(Level.time - (Time.time - startTime)) % 60;
+        // shows as "1:54", and 65 as "1:05".
+        time.text = (int)(Level.time - (Time.time - startTime)) / 60 + ":" + ((int)(Level.time - (Time.time - startTime)) % 60).ToString("00");
         // Ends the round as lost when time runs out, unless the menu already shows it complete.
         if ((Time.time - startTime >= Level.time) && (Menu.state != GameMenu.State.Complete))
             Menu.OnEnd(false);        

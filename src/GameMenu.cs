@@ -35,6 +35,7 @@ public class GameMenu : MonoBehaviour
   public float endDelay = 3f;
 
   float tScale = 1;
+  bool ending;
 
   void Awake()
   {
@@ -96,6 +97,10 @@ public class GameMenu : MonoBehaviour
 
   public void OnEnd(bool won)
   {
+    // A time-out or a death calls this every frame until the end screen shows; only the first
+    // call starts the end.
+    if (ending) return;
+    ending = true;
     StartCoroutine(WaitForEndGame(won));
     // This is set after the coroutine starts, but the coroutine reads scores only after the delay.
     // A value of -1 hides the score row.
