@@ -56,11 +56,10 @@ public class Bomb : MonoBehaviour
 
     private void RevealBonus(int x, int y)
     {
-        var tile = Game.Bonuses.AsEnumerable().Where((q) => q.X == x && q.Y == y).FirstOrDefault();
-        if (tile != null)
+        var bonus = Game.Bonuses.FirstOrDefault(q => q.X == x && q.Y == y);
+        if (bonus != null)
         {
-            SpriteRenderer rend = tile.GetComponent<SpriteRenderer>();
-            rend.enabled = true;
+            bonus.GetComponent<SpriteRenderer>().enabled = true;
         }
     }
 
@@ -77,7 +76,7 @@ public class Bomb : MonoBehaviour
         {
             //Если блок свободен - ничего не поделаешь
             case TileType.Free:
-                Explosion exp = Instantiate(ExplosionPrefab) as Explosion;
+                Explosion exp = Instantiate(ExplosionPrefab);
                 exp.transform.parent = GameObject.Find("PlayField").transform;
                 exp.transform.localPosition = new Vector3(tile.X * 10 , tile.Y * 10, -0.1f);
                 exp.transform.localScale = new Vector3(10.98f, 10.98f);
@@ -125,15 +124,14 @@ public class Bomb : MonoBehaviour
                 break;
             //Если дерево - оно уничтожается, однако под ним были бонусы, нужно их вывести на экран
             case TileType.Wood:
-                Explosion expl = Instantiate(ExplosionPrefab) as Explosion;
+                Explosion expl = Instantiate(ExplosionPrefab);
                 expl.transform.parent = GameObject.Find("PlayField").transform;
                 expl.transform.localPosition = new Vector3(tile.X * 10, tile.Y * 10);
                 expl.transform.localScale = new Vector3(10.98f, 10.98f);
 
                 // The lookup depends on wood objects being named exactly this way. Find returns
                 // null for any other name.
-                GameObject tmp = GameObject.Find("Wood X = " + tile.X + " Y = " + tile.Y);
-                Destroy(tmp.gameObject);
+                Destroy(GameObject.Find("Wood X = " + tile.X + " Y = " + tile.Y));
                 Game.CreateTile(TileType.Free, tile.X, tile.Y);
                 // Level.Tiles is updated as well, so later rings and MoveValidity treat the cell
                 // as free.

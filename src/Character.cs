@@ -173,8 +173,7 @@ public class Character : MonoBehaviour
             // look that Bomb sets on a hit.
             Invulnerable = false;
             anim.runtimeAnimatorController = Instantiate(CharacterController);
-            SpriteRenderer tmpSpriteRenderer = GetComponent<SpriteRenderer>();
-            tmpSpriteRenderer.enabled = true;
+            GetComponent<SpriteRenderer>().enabled = true;
         }
         //Если Герой умер, по истечении времени умиранмия плююссс анимации уходят в гору, происходит проверка, чтоб не срабатывало в конце уровня
         if (Dead && Time.time > _deathTime && Game.Menu.state != GameMenu.State.Complete)

@@ -54,13 +54,13 @@ public class Enemy : MonoBehaviour
 				{
 					Game.Character.Invulnerable = true;
 					Game.Character.InvulnerabilityEnd = Time.time + 2.0f;
-					Game.Character.anim.runtimeAnimatorController = (RuntimeAnimatorController)Object.Instantiate(Game.Character.InvCharacterController);
+					Game.Character.anim.runtimeAnimatorController = Instantiate(Game.Character.InvCharacterController);
 				}
 			}
 		}
 		else if (other.gameObject.tag == "Explosion")
 		{
-			var blastedEnemy = Instantiate(Game.BlastedEnemy, transform.position, Quaternion.identity);
+			Instantiate(Game.BlastedEnemy, transform.position, Quaternion.identity);
 			Destroy(gameObject);
 		}
 	}
@@ -141,17 +141,17 @@ public class Enemy : MonoBehaviour
 			case EnemyType.GoldSkeleton:
 				Speed = 2;
 				DetectionRadius = 4;
-				anim.runtimeAnimatorController = (RuntimeAnimatorController)Instantiate(Game.GoldSkeletonController);
+				anim.runtimeAnimatorController = Instantiate(Game.GoldSkeletonController);
 				break;
 			case EnemyType.RedSkeleton:
 				Speed = 3;
 				DetectionRadius = 5;
-				anim.runtimeAnimatorController = (RuntimeAnimatorController)Instantiate(Game.RedSkeletonController);
+				anim.runtimeAnimatorController = Instantiate(Game.RedSkeletonController);
 				break;
 			case EnemyType.WhiteSkeleton:
 				Speed = 1;
 				DetectionRadius = 3;
-				anim.runtimeAnimatorController = (RuntimeAnimatorController)Instantiate(Game.WhiteSkeletonController);
+				anim.runtimeAnimatorController = Instantiate(Game.WhiteSkeletonController);
 				break;
 		}
 	}

@@ -92,7 +92,7 @@ public class Game : MonoBehaviour
     /// </summary>
     public void CreateEnemy(EnemyType type, int x, int y, List<Waypoint> waypoints)
     {
-        var enemyObject = Instantiate(_enemyOnScreenDictionary[type]) as Enemy;
+        var enemyObject = Instantiate(_enemyOnScreenDictionary[type]);
         enemyObject.transform.parent = GameObject.Find("PlayField").transform;
         // One grid cell is 10 units; z of -0.1 keeps the enemy in front of the tiles at z 0.
         enemyObject.transform.localPosition = new Vector3(x * 10, y * 10, -0.1f);
@@ -112,7 +112,7 @@ public class Game : MonoBehaviour
 
     public void CreateBonus(BonusType type, int x, int y)
     {
-        var bonusObject = Instantiate(_bonusOnScreenDictionary[type]) as Bonus;
+        var bonusObject = Instantiate(_bonusOnScreenDictionary[type]);
         bonusObject.transform.parent = GameObject.Find("PlayField").transform;
         bonusObject.transform.localPosition = new Vector3(x * 10, y * 10, -0.1f);
         bonusObject.transform.localScale = new Vector3(10, 10);
@@ -122,15 +122,14 @@ public class Game : MonoBehaviour
         bonusObject.X = x;
         bonusObject.Y = y;
 
-        SpriteRenderer sr = bonusObject.GetComponent<SpriteRenderer>();
         // Bonuses start with their sprite hidden; only the object and its grid cell exist.
-        sr.enabled = false;
+        bonusObject.GetComponent<SpriteRenderer>().enabled = false;
         Bonuses.Add(bonusObject);
     }
 
     public void CreateTile(TileType type, int x, int y)
     {
-        var TileObject = Instantiate(_tileOnScreenDictionary[type]) as GameObject;
+        var TileObject = Instantiate(_tileOnScreenDictionary[type]);
         TileObject.transform.parent = GameObject.Find("PlayField").transform;
         TileObject.transform.localPosition = new Vector3(x * 10, y * 10);
         // Slightly larger than the 10-unit cell, so neighbouring tiles overlap a little.
@@ -140,7 +139,7 @@ public class Game : MonoBehaviour
 
      private Bomb BombPlace()
         {
-            var BombObject = Instantiate(BombPrefab) as Bomb;
+            var BombObject = Instantiate(BombPrefab);
             BombObject.transform.parent = GameObject.Find("PlayField").transform;
             BombObject.transform.localPosition = new Vector3(Character.x * 10, Character.y * 10);
             BombObject.transform.localScale = new Vector3(10.98f, 10.98f);

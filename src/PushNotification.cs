@@ -17,8 +17,6 @@ public class PushNotification
 
         if (Application.platform == RuntimePlatform.Android)
         {
-            string[] local_strings = notstrings;
-
             // The activity is fetched again and passed via setContext before every Java call, so
             // the singleton always holds the current activity.
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
@@ -32,7 +30,7 @@ public class PushNotification
                 {
                     notificationObject = pjc.CallStatic<AndroidJavaObject>("instance");
                     notificationObject.Call("setContext", playerActivityContext);
-                    notificationObject.Call("SendNotification", local_strings, timeIntervalSeconds);
+                    notificationObject.Call("SendNotification", notstrings, timeIntervalSeconds);
                     
 
                 }
