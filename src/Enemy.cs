@@ -19,7 +19,7 @@ public class Enemy : MonoBehaviour
 
 	public int DetectionRadius;
 	private bool _pursue;
-	private int _waypointCount;
+	private int _waypointIndex;
 
 	private float _speedMultiplier = 5.0f;
 
@@ -134,7 +134,7 @@ public class Enemy : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		_waypointCount = 0;
+		_waypointIndex = 0;
 		anim = GetComponent<Animator>();
 		switch (Type)
 		{
@@ -252,21 +252,21 @@ public class Enemy : MonoBehaviour
 		{
 			bool waypointAchieved = false;
 
-			if (Y < Waypoints[_waypointCount].Y)
+			if (Y < Waypoints[_waypointIndex].Y)
 				course = 0;
-			else if (X > Waypoints[_waypointCount].X)
+			else if (X > Waypoints[_waypointIndex].X)
 				course = 1;
-			else if (X < Waypoints[_waypointCount].X)
+			else if (X < Waypoints[_waypointIndex].X)
 				course = 2;
-			else if (Y > Waypoints[_waypointCount].Y)
+			else if (Y > Waypoints[_waypointIndex].Y)
 				course = 3;
 			else
 			{
 				// Reaching a waypoint moves on to the next one, wrapping to the first, and spends
 				// this turn without moving. An empty waypoint list throws above.
-				_waypointCount++;
-				if (_waypointCount > Waypoints.Count - 1)
-					_waypointCount = 0;
+				_waypointIndex++;
+				if (_waypointIndex > Waypoints.Count - 1)
+					_waypointIndex = 0;
 
 				waypointAchieved = true;
 			}

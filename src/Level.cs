@@ -56,8 +56,8 @@ public class Level : MonoBehaviour
     else
     {
       // Locked levels and levels without stars hide every star image.
-      foreach (var sImages in stars)
-        sImages.enabled = false;
+      foreach (var star in stars)
+        star.enabled = false;
     }
 
     GetComponent<Image>().sprite = unlocked ? unlockImage : lockImage;

@@ -108,14 +108,14 @@ public class LevelMap
 
     public void GenerateBonuses()
     {
-        var freeSpaces = new List<SingleTile>();
+        var woodTiles = new List<SingleTile>();
         // Every cell must have been set by the XML. An unset cell is null, and reading its Type
         // throws.
         foreach (var tile in Tiles)
         {
             if (tile.Type == TileType.Wood)
             {
-                freeSpaces.Add(tile);
+                woodTiles.Add(tile);
             }
         }
 
@@ -129,10 +129,10 @@ public class LevelMap
                 // Each pick is removed from the list, so two bonuses never share a tile. If the
                 // counts add up to more than the number of Wood tiles, the list runs out and
                 // indexing throws.
-                var index = UnityEngine.Random.Range(0, freeSpaces.Count);
-                var x = freeSpaces[index].X;
-                var y = freeSpaces[index].Y;
-                freeSpaces.RemoveAt(index);
+                var index = UnityEngine.Random.Range(0, woodTiles.Count);
+                var x = woodTiles[index].X;
+                var y = woodTiles[index].Y;
+                woodTiles.RemoveAt(index);
 
                 Bonuses.Add(new BonusData
                 {
