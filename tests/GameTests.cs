@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
     [Fact]
     public void TheMainMenuOpensOnlyAnOpenLevel()
